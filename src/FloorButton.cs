@@ -19,8 +19,8 @@ public class FloorButton : MonoBehaviour
 	void Update () 
 	{
 		// Acts only on state changes: pressing sends Deactivate and releasing sends Activate, once
-		// each.
-		if(GameMaster.CurrentMap.CheckPosition((int)transform.position.x, (int)transform.position.z) && !lastState)
+		// each. The button is pressed while a moving object stands on it (CheckPosition false).
+		if(!GameMaster.CurrentMap.CheckPosition((int)transform.position.x, (int)transform.position.z) && !lastState)
 		{
 			targets = GameMaster.CurrentMap.GetMyConnectedObjects((int)transform.position.x,
 																  (int)transform.position.z);
@@ -37,7 +37,7 @@ public class FloorButton : MonoBehaviour
 
 			lastState = true;
 		}
-		else if(!GameMaster.CurrentMap.CheckPosition((int)transform.position.x, (int)transform.position.z) && lastState)
+		else if(GameMaster.CurrentMap.CheckPosition((int)transform.position.x, (int)transform.position.z) && lastState)
 		{
 			targets = GameMaster.CurrentMap.GetMyConnectedObjects((int)transform.position.x,
 																  (int)transform.position.z);

@@ -20,4 +20,17 @@ public class JobTests : Play
 		Run(0.15f);
 		Assert.Equal("", GameMaster.CurrentMap.mapName.text);
 	}
+
+	[Fact]
+	public void FloorButtonOpensTheDoorWhilePressedAndClosesItWhenLeft()
+	{
+		Persona1();
+		Steps("2", "", "");
+		Assert.Equal(new[] { "Door" }, Names(0, 5));
+		Steps("up");
+		Assert.Contains("Char2", Names(1, 6));
+		Assert.Equal(new[] { "DoorOpen" }, Names(0, 5));
+		Steps("down");
+		Assert.Equal(new[] { "Door" }, Names(0, 5));
+	}
 }

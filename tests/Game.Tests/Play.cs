@@ -25,6 +25,15 @@ public abstract class Play
 		Engine.Frame(0.05f);
 	}
 
+	/// <summary>
+	/// The map scene after its intro: persona 1 has taken over and input is unlocked.
+	/// </summary>
+	protected static void Persona1()
+	{
+		Load("map");
+		Steps("", "", "", "");
+	}
+
 	protected static void Run(float seconds)
 	{
 		for(float t = 0; t < seconds - 0.001f; t += 0.05f)
