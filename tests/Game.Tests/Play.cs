@@ -26,11 +26,13 @@ public abstract class Play
 	}
 
 	/// <summary>
-	/// The map scene after its intro: persona 1 has taken over and input is unlocked.
+	/// The map scene at a level after its intro: persona 1 has taken over and input is unlocked.
 	/// </summary>
-	protected static void Persona1()
+	protected static void Persona1(int level = 0)
 	{
 		Load("map");
+		if(level > 0)
+			GameMaster.LoadLevel(level);
 		Steps("", "", "", "");
 	}
 
@@ -46,18 +48,37 @@ public abstract class Play
 			Program.Step(command);
 	}
 
+	static IEnumerable<GameObject> OnMap()
+	{
+		Transform map = GameMaster.CurrentMap.transform;
+		return Enumerable.Range(0, map.childCount).Select(i => map.GetChild(i).gameObject);
+	}
+
+	static (int, int) Cell(GameObject obj)
+	{
+		return ((int)System.Math.Round(obj.transform.position.x), (int)System.Math.Round(obj.transform.position.z));
+	}
+
 	/// <summary>
 	/// The map's objects standing on a cell, tiles and movers alike.
 	/// </summary>
 	protected static List<GameObject> At(int x, int z)
 	{
-		Transform map = GameMaster.CurrentMap.transform;
-		return Enumerable.Range(0, map.childCount).Select(i => map.GetChild(i).gameObject)
-			.Where(o => System.Math.Round(o.transform.position.x) == x && System.Math.Round(o.transform.position.z) == z).ToList();
+		return OnMap().Where(o => Cell(o) == (x, z)).ToList();
 	}
 
 	protected static List<string> Names(int x, int z)
 	{
 		return At(x, z).Select(o => o.name).ToList();
+	}
+
+	protected static (int, int) Where(string name)
+	{
+		return Cell(OnMap().Single(o => o.name == name));
+	}
+
+	protected static AudioSource Music()
+	{
+		return Camera.main.gameObject.GetComponent<AudioSource>();
 	}
 }
