@@ -76,7 +76,7 @@ public static class Program
 	/// Ten rows, z = 9 at the top, x = 0 to 9 left to right: each cell the glyph of the character,
 	/// box or sphere standing there, else of the tile.
 	/// </summary>
-	public static string[] Board()
+	static string[] Board()
 	{
 		char[,] tiles = new char[10, 10], moving = new char[10, 10];
 		Transform map = GameMaster.CurrentMap.transform;
@@ -84,8 +84,7 @@ public static class Program
 		{
 			GameObject obj = map.GetChild(i).gameObject;
 			int x = (int)Math.Round(obj.transform.position.x), z = (int)Math.Round(obj.transform.position.z);
-			bool isMoving = obj.GetComponent<MonoBehaviour>() is CharacterMove || obj.GetComponent<MonoBehaviour>() is Box || obj.GetComponent<MonoBehaviour>() is Sphere;
-			(isMoving ? moving : tiles)[x, z] = obj.glyph;
+			(obj.GetComponent<MonoBehaviour>() is CharacterMove or Box or Sphere ? moving : tiles)[x, z] = obj.glyph;
 		}
 		return Enumerable.Range(0, 10).Reverse().Select(z => new string(Enumerable.Range(0, 10).Select(x => moving[x, z] != '\0' ? moving[x, z] : tiles[x, z] != '\0' ? tiles[x, z] : ' ').ToArray())).ToArray();
 	}
