@@ -168,6 +168,9 @@ public class GameMaster : MonoBehaviour
 
 	void OnGUI()
 	{
+		// OnGUI runs for several GUI events a frame; the fade and the HUD advance only at the repaint.
+		if(Event.current.type != EventType.Repaint)
+			return;
 		// Alpha moves at fadeSpeed per second, so a full fade in either direction takes about one
 		// second.
 		alpha += fadeDir * fadeSpeed * Time.deltaTime;

@@ -115,13 +115,14 @@ namespace UnityEngine
 	{
 		public static Color color = new Color(1, 1, 1);
 		/// <summary>
-		/// Host side: every DrawTexture of the frame, with the colour it was drawn in.
+		/// Host side: every DrawTexture of the frame's repaint, with the colour it was drawn in.
 		/// </summary>
 		public static readonly List<(Texture texture, Rect position, Color color)> draws = new List<(Texture, Rect, Color)>();
 
 		public static void DrawTexture(Rect position, Texture image)
 		{
-			draws.Add((image, position, color));
+			if(Event.current.type == EventType.Repaint)
+				draws.Add((image, position, color));
 		}
 	}
 }

@@ -39,8 +39,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Start of each new script, then Update of every started one, then OnGUI; then pending
-		/// Destroys and a level load take effect.
+		/// Start of each new script, then Update of every started one, then OnGUI once for each GUI
+		/// event (layout, then repaint); then pending Destroys and a level load take effect.
 		/// </summary>
 		public static void Frame(float deltaTime)
 		{
@@ -53,8 +53,12 @@ namespace UnityEngine
 			foreach(MonoBehaviour script in Scripts().Where(s => s.started))
 				Callback(script, "Update");
 			GUI.draws.Clear();
-			foreach(MonoBehaviour script in Scripts().Where(s => s.started))
-				Callback(script, "OnGUI");
+			foreach(EventType type in new[] { EventType.Layout, EventType.Repaint })
+			{
+				Event.current.type = type;
+				foreach(MonoBehaviour script in Scripts().Where(s => s.started))
+					Callback(script, "OnGUI");
+			}
 			foreach(GameObject obj in destroyed.ToList())
 				Remove(obj);
 			destroyed.Clear();
@@ -123,6 +127,18 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
+	}
+
+	public enum EventType
+	{
+		Layout,
+		Repaint
+	}
+
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type;
 	}
 
 	public enum KeyCode

@@ -105,6 +105,8 @@ public class JobTests : Play
 		Assert.Contains(At(0, 4).Single().transform.GetChild(0).gameObject.renderer.material.mainTexture.name, new[] { "WallBad1", "WallBad2" });
 		Assert.Equal("Crazy_bg", Music().clip.name);
 		Assert.Contains(GUI.draws, d => d.texture.name == "RightOn");
+		// A fade takes a second each way, so one second after the key the screen is just past black.
+		Assert.True(GUI.draws.Last().color.a > 0.9f);
 		Steps("", "", "up");
 		Assert.Equal((1, 6), Where("Char2"));
 		GameObject sack = At(4, 3).Single(o => o.name == "Sack");
