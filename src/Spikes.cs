@@ -87,6 +87,7 @@ public class Spikes : MonoBehaviour
 
 			if(newSpike != null)
 			{
+				newSpike.GetComponent<Spikes>().activated = activated;
 				newSpike.transform.parent = GameMaster.CurrentMap.transform;
 				GameMaster.CurrentMap.SetObjectOnMap(newSpike, 
 				                                     (int)transform.position.x, 

@@ -72,7 +72,15 @@ public class RuleTests : Play
 	public void ButtonsClearTheSpikesAndHolesLinkedToThem()
 	{
 		Persona1(1);
-		Steps("up", "up", "up", "2", "", "");
+		Steps("up", "up", "up");
+		Input.Hold("ChangePlayer2");
+		for(int frame = 0; frame < 63; frame++)
+		{
+			Engine.Frame(0.05f);
+			Input.Release();
+			// A cleared spike stays cleared through the morph, not just from the button's next resend.
+			Assert.DoesNotContain("Spikes", Names(1, 7));
+		}
 		Assert.Equal((8, 8), Where("Hanger"));
 		Assert.Equal(new[] { "SpikesEmpty", "SpikesEmpty", "SpikesEmpty", "Spikes" }, new[] { Names(1, 7)[0], Names(2, 7)[0], Names(2, 8)[0], Names(1, 5)[0] });
 		Steps("down");
