@@ -187,6 +187,9 @@ public class GameMaster : MonoBehaviour
 		// Runs from 0 to 1 over the second after a switch, sliding the active portrait from screen
 		// centre to its corner.
 		float percentage = 1.0f - hudPositionTimer;
+		// A load or restart puts ActivePlayer back to 0, so the HUD shows the neutral state again.
+		if(ActivePlayer == 0)
+			renderActivePlayer = 0;
 
 		if(renderActivePlayer == 1)
 		{
