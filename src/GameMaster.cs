@@ -59,8 +59,8 @@ public class GameMaster : MonoBehaviour
 	/// </summary>
 	public static void LoadLevel(int level)
 	{
-		AudioSource infosliszn = Camera.main.gameObject.GetComponent<AudioSource>();
-		infosliszn.Stop();
+		AudioSource audioSource = Camera.main.gameObject.GetComponent<AudioSource>();
+		audioSource.Stop();
 
 		inputLocked = true;
 		// Restarts the intro countdown, so every load or restart shows the neutral state for
@@ -88,9 +88,9 @@ public class GameMaster : MonoBehaviour
 			allObjects.Add(CurrentMap.transform.GetChild(i-1).gameObject);
 		}
 
-		foreach(GameObject u in allObjects)
+		foreach(GameObject child in allObjects)
 		{
-			u.SendMessage("Morph", SendMessageOptions.DontRequireReceiver);
+			child.SendMessage("Morph", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -175,7 +175,7 @@ public class GameMaster : MonoBehaviour
 		// second.
 		alpha += fadeDir * fadeSpeed * Time.deltaTime;
 		alpha = Mathf.Clamp01(alpha);
-		GUI.color = new UnityEngine.Color(1,1,1, 1); 	
+		GUI.color = new Color(1,1,1, 1); 	
 
 		if(hudPositionTimer > 0.0f)
 		{
@@ -194,24 +194,24 @@ public class GameMaster : MonoBehaviour
 		if(renderActivePlayer == 1)
 		{
 
-			Vector3 newvx=Vector3.Lerp(new Vector3(Screen.width/2 -  Screen.width/5/2 ,Screen.height/2 -  Screen.height*0.75f/2.0f,0), new Vector3(0,Screen.height*0.75f,0), percentage); 
+			Vector3 portraitPosition=Vector3.Lerp(new Vector3(Screen.width/2 -  Screen.width/5/2 ,Screen.height/2 -  Screen.height*0.75f/2.0f,0), new Vector3(0,Screen.height*0.75f,0), percentage); 
 
-			GUI.DrawTexture(new Rect(newvx.x,newvx.y ,  Screen.width/5 ,  Screen.height*0.25f), LeftOn);
+			GUI.DrawTexture(new Rect(portraitPosition.x,portraitPosition.y ,  Screen.width/5 ,  Screen.height*0.25f), LeftOn);
 			GUI.DrawTexture(new Rect(Screen.width*0.8f,Screen.height*0.75f, Screen.width/5 ,  Screen.height*0.25f), RightOff);
 		}
 		else if(renderActivePlayer == 2)
 		{
-			Vector3 newvx=Vector3.Lerp(new Vector3(Screen.width/2 -  Screen.width/5/2 ,Screen.height/2 -  Screen.height*0.75f/2.0f,0), new Vector3(Screen.width*0.8f,Screen.height*0.75f,0), percentage); 
+			Vector3 portraitPosition=Vector3.Lerp(new Vector3(Screen.width/2 -  Screen.width/5/2 ,Screen.height/2 -  Screen.height*0.75f/2.0f,0), new Vector3(Screen.width*0.8f,Screen.height*0.75f,0), percentage); 
 
 			GUI.DrawTexture(new Rect(0,Screen.height*0.75f, Screen.width/5 ,  Screen.height*0.25f), LeftOff);
-			GUI.DrawTexture(new Rect(newvx.x,newvx.y ,  Screen.width/5 ,  Screen.height*0.25f), RightOn);
+			GUI.DrawTexture(new Rect(portraitPosition.x,portraitPosition.y ,  Screen.width/5 ,  Screen.height*0.25f), RightOn);
 		}
 		else
 		{
 			GUI.DrawTexture(new Rect(0,Screen.height*0.75f, Screen.width/5 ,  Screen.height*0.25f), LeftOff);
 			GUI.DrawTexture(new Rect(Screen.width*0.8f,Screen.height*0.75f, Screen.width/5 ,  Screen.height*0.25f), RightOff);
 		}
-		GUI.color = new UnityEngine.Color(0,0,0, alpha); 
+		GUI.color = new Color(0,0,0, alpha); 
 		GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), fadeTexture);
 		
 		// Objects are morphed only at full black, so the swap is hidden. Setting fadeDir to -1
@@ -226,24 +226,24 @@ public class GameMaster : MonoBehaviour
 			if(ActivePlayer == 1)
 			{
 				renderActivePlayer  = 1;
-				AudioSource infosliszn = Camera.main.gameObject.GetComponent<AudioSource>();
-				infosliszn.Stop();
-				infosliszn.clip = Happy_bg;
-				infosliszn.Play();
+				AudioSource audioSource = Camera.main.gameObject.GetComponent<AudioSource>();
+				audioSource.Stop();
+				audioSource.clip = Happy_bg;
+				audioSource.Play();
 			}
 			else if(ActivePlayer == 2)
 			{
 				renderActivePlayer  = 2;
-				AudioSource infosliszn = Camera.main.gameObject.GetComponent<AudioSource>();
-				infosliszn.Stop();
-				infosliszn.clip = Crazy_bg;
-				infosliszn.Play();
+				AudioSource audioSource = Camera.main.gameObject.GetComponent<AudioSource>();
+				audioSource.Stop();
+				audioSource.clip = Crazy_bg;
+				audioSource.Play();
 			}
 			else
 			{ 
 				renderActivePlayer  = 0;
-				AudioSource infosliszn = Camera.main.gameObject.GetComponent<AudioSource>();
-				infosliszn.Stop();
+				AudioSource audioSource = Camera.main.gameObject.GetComponent<AudioSource>();
+				audioSource.Stop();
 			}
 			fadeDir = -1;
 		}
