@@ -25,13 +25,13 @@ public class FloorButton : MonoBehaviour
 			targets = GameMaster.CurrentMap.GetMyConnectedObjects((int)transform.position.x,
 																  (int)transform.position.z);
 
-			foreach(GameObject F in targets)
+			foreach(GameObject target in targets)
 			{
 				// Entries may be destroyed objects, such as doors or spikes swapped out by a
 				// morph.
-				if(F != null)
+				if(target != null)
 				{
-					F.SendMessage("Deactivate", SendMessageOptions.DontRequireReceiver);
+					target.SendMessage("Deactivate", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 
@@ -42,11 +42,11 @@ public class FloorButton : MonoBehaviour
 			targets = GameMaster.CurrentMap.GetMyConnectedObjects((int)transform.position.x,
 																  (int)transform.position.z);
 
-			foreach(GameObject F in targets)
+			foreach(GameObject target in targets)
 			{
-				if(F != null)
+				if(target != null)
 				{
-					F.SendMessage("Activate", SendMessageOptions.DontRequireReceiver);
+					target.SendMessage("Activate", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			 

@@ -200,8 +200,8 @@ public class Map : MonoBehaviour {
 			cur--;
 		}
 		
-		foreach (GameObject curTemp in toDelete) {
-			Destroy(curTemp);
+		foreach (GameObject child in toDelete) {
+			Destroy(child);
 		}
 		
 		// Creating map
@@ -499,27 +499,27 @@ public class Map : MonoBehaviour {
 		
 		// Static tiles get a texture message and a shader change but no colour; tiles without a
 		// ChangeTexture receiver are skipped quietly.
-		foreach (var foo in currentMap) {
-			if (foo != null) {
-				foo.SendMessage("ChangeTexture", SendMessageOptions.DontRequireReceiver);
+		foreach (var tile in currentMap) {
+			if (tile != null) {
+				tile.SendMessage("ChangeTexture", SendMessageOptions.DontRequireReceiver);
 				// Sets the shader of each child of the map object
-				for (int curChild = foo.transform.childCount; curChild > 0; curChild--) {
-					if (foo.transform.GetChild(curChild-1).gameObject.renderer != null) {
+				for (int curChild = tile.transform.childCount; curChild > 0; curChild--) {
+					if (tile.transform.GetChild(curChild-1).gameObject.renderer != null) {
 						// Accessing renderer.material gives each renderer its own material
 						// instance, so the change never touches the shared asset.
-						foo.transform.GetChild(curChild-1).gameObject.renderer.material.shader = Shader.Find ("Specular");
+						tile.transform.GetChild(curChild-1).gameObject.renderer.material.shader = Shader.Find ("Specular");
 					}
 				}
 			}
 		}
 		// Moving objects are tinted with color1 and get the same shader as the static tiles.
-		foreach (var foo in currentMovingMap) {
-			if (foo != null) {
+		foreach (var movingObject in currentMovingMap) {
+			if (movingObject != null) {
 				// Colors each child of the moving map object
-				for (int curChild = foo.transform.childCount; curChild > 0; curChild--) {
-					if (foo.transform.GetChild(curChild-1).gameObject.renderer != null) {
-						foo.transform.GetChild(curChild-1).gameObject.renderer.material.color = color1;
-						foo.transform.GetChild(curChild-1).gameObject.renderer.material.shader = Shader.Find ("Specular");
+				for (int curChild = movingObject.transform.childCount; curChild > 0; curChild--) {
+					if (movingObject.transform.GetChild(curChild-1).gameObject.renderer != null) {
+						movingObject.transform.GetChild(curChild-1).gameObject.renderer.material.color = color1;
+						movingObject.transform.GetChild(curChild-1).gameObject.renderer.material.shader = Shader.Find ("Specular");
 					}
 				}
 			}
