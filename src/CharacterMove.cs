@@ -87,22 +87,22 @@ public class CharacterMove : MonoBehaviour
 			curMoveProportion += Time.deltaTime / timeOfMove;
 
 			// One full sine period per step swings the legs forward and back once per cell.
-			float dimension = Mathf.Sin(6.28f * curMoveProportion);
+			float legSwing = Mathf.Sin(6.28f * curMoveProportion);
 			 
-			// Leg children sit at indices 2 and 3 for persona 1 and at 4 and 5 otherwise; the
+			// Leg children sit at indices 1 and 2 for persona 1 and at 3 and 4 otherwise; the
 			// prefab child order must match.
-			int indexNum = GameMaster.ActivePlayer == 1 ? 1 : 3;
+			int firstLegIndex = GameMaster.ActivePlayer == 1 ? 1 : 3;
 			if(movingDir == 1 || movingDir == 3)
 			{
-				dimension = (dimension / 2.0f + 0.5f);
-				transform.GetChild(indexNum + 1).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(75,90,0), Quaternion.Euler(105,90,0), dimension);
-				transform.GetChild(indexNum + 0).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(105,90,0), Quaternion.Euler(75,90,0), dimension);
+				legSwing = (legSwing / 2.0f + 0.5f);
+				transform.GetChild(firstLegIndex + 1).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(75,90,0), Quaternion.Euler(105,90,0), legSwing);
+				transform.GetChild(firstLegIndex + 0).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(105,90,0), Quaternion.Euler(75,90,0), legSwing);
 			}
 			else if(movingDir == 2 || movingDir == 4)
 			{
-				dimension = (-dimension / 2.0f + 0.5f);
-				transform.GetChild(indexNum + 1).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(105,0,0), Quaternion.Euler(75,0,0), dimension);
-				transform.GetChild(indexNum + 0).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(75,0,0), Quaternion.Euler(105,0,0), dimension);
+				legSwing = (-legSwing / 2.0f + 0.5f);
+				transform.GetChild(firstLegIndex + 1).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(105,0,0), Quaternion.Euler(75,0,0), legSwing);
+				transform.GetChild(firstLegIndex + 0).gameObject.transform.rotation = Quaternion.Slerp(Quaternion.Euler(75,0,0), Quaternion.Euler(105,0,0), legSwing);
 			}
 
 			transform.position = Vector3.Lerp(startValue, finalValue, curMoveProportion);
